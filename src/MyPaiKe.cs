@@ -109,7 +109,7 @@ namespace WindowsFormsApp1
                     while (oleDbDataReader.Read())
                     {//逐行读取，如果有数据返回true，将光标挪到下一行，如果没有返回false，表示已经读取完了
                         // GetString throws on a NULL field. That ends the whole read, and the list
-                        // keeps only the entries added before the failure.
+                        // is emptied, so the caller gets no partial list.
                         String mySource = oleDbDataReader.GetString(oleDbDataReader.GetOrdinal("MySource"));
                         String myTeacher = oleDbDataReader.GetString(oleDbDataReader.GetOrdinal("MyTeacher"));
                         // Each entry is the subject and the teacher joined by one space, for
@@ -120,6 +120,7 @@ namespace WindowsFormsApp1
             }
             catch (Exception ex)
             {
+                list.Clear();
                 MessageBox.Show(ex.Message);
             }
             finally
@@ -156,6 +157,7 @@ namespace WindowsFormsApp1
             }
             catch (Exception ex)
             {
+                list.Clear();
                 MessageBox.Show(ex.Message);
             }
             finally
@@ -197,6 +199,7 @@ namespace WindowsFormsApp1
             }
             catch (Exception ex)
             {
+                list.Clear();
                 MessageBox.Show(ex.Message);
             }
             finally
@@ -242,6 +245,7 @@ namespace WindowsFormsApp1
             }
             catch (Exception ex)
             {
+                list.Clear();
                 MessageBox.Show(ex.Message);
             }
             finally
@@ -319,6 +323,7 @@ namespace WindowsFormsApp1
             }
             catch (Exception ex)
             {
+                list.Clear();
                 MessageBox.Show(ex.Message);
             }
             finally
