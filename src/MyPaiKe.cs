@@ -60,7 +60,6 @@ namespace WindowsFormsApp1
             int num = 0;
 
             oleString = MyoleString + fileName;
-            DataTable dataTable = new DataTable();
             OleDbConnection oleDbConnection = new OleDbConnection(oleString);
             try
             {
@@ -96,7 +95,6 @@ namespace WindowsFormsApp1
         {
             ArrayList list = new ArrayList();
             oleString = MyoleString + fileName;
-            DataTable dataTable = new DataTable();
             OleDbConnection oleDbConnection = new OleDbConnection(oleString);
             try
             {
@@ -138,7 +136,6 @@ namespace WindowsFormsApp1
         {
             ArrayList list = new ArrayList();
             oleString = MyoleString + fileName;
-            DataTable dataTable = new DataTable();
             OleDbConnection oleDbConnection = new OleDbConnection(oleString);
             try
             {
@@ -173,7 +170,6 @@ namespace WindowsFormsApp1
             List<MyPaiKeMessage> list = new List<MyPaiKeMessage>();
             list.Clear();//这个先用来清空列表
             oleString = MyoleString + fileName;
-            DataTable dataTable = new DataTable();
             OleDbConnection oleDbConnection = new OleDbConnection(oleString);
             try
             {
@@ -219,7 +215,6 @@ namespace WindowsFormsApp1
             List<MyPaiKeMessage> list = new List<MyPaiKeMessage>();
             list.Clear();//这个先用来清空列表
             oleString = MyoleString + fileName;
-            DataTable dataTable = new DataTable();
             OleDbConnection oleDbConnection = new OleDbConnection(oleString);
             try
             {
@@ -264,7 +259,6 @@ namespace WindowsFormsApp1
             int num = 0;
 
             oleString = MyoleString + fileName;
-            DataTable dataTable = new DataTable();
             OleDbConnection oleDbConnection = new OleDbConnection(oleString);
             try
             {
@@ -297,7 +291,6 @@ namespace WindowsFormsApp1
             List<MyPaiKeMessage> list = new List<MyPaiKeMessage>();
             list.Clear();
             oleString = MyoleString + fileName;
-            DataTable dataTable = new DataTable();
             OleDbConnection oleDbConnection = new OleDbConnection(oleString);
             try
             {
