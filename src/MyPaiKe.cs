@@ -189,8 +189,7 @@ namespace WindowsFormsApp1
                     int PlaceId = oleDbDataReader.GetInt32(oleDbDataReader.GetOrdinal("PlaceId"));
 
                     // The argument order must match the MyPaiKeMessage constructor.
-                    MyPaiKeMessage tmp = new MyPaiKeMessage(Id, MyClass, ClassId, MyTeacher, TeacherId, MySource, SourceId, MyPlace, PlaceId);
-                    list.Add(tmp);
+                    list.Add(new MyPaiKeMessage(Id, MyClass, ClassId, MyTeacher, TeacherId, MySource, SourceId, MyPlace, PlaceId));
                 }
             }
             catch (Exception ex)
@@ -234,8 +233,7 @@ namespace WindowsFormsApp1
                     String MyPlace = oleDbDataReader.GetString(oleDbDataReader.GetOrdinal("MyPlace"));
                     int PlaceId = oleDbDataReader.GetInt32(oleDbDataReader.GetOrdinal("PlaceId"));
 
-                    MyPaiKeMessage tmp = new MyPaiKeMessage(Id, MyClass, ClassId, MyTeacher, TeacherId, MySource, SourceId, MyPlace, PlaceId);
-                    list.Add(tmp);
+                    list.Add(new MyPaiKeMessage(Id, MyClass, ClassId, MyTeacher, TeacherId, MySource, SourceId, MyPlace, PlaceId));
                 }
             }
             catch (Exception ex)
@@ -310,8 +308,7 @@ namespace WindowsFormsApp1
                     String MyPlace = oleDbDataReader.GetString(oleDbDataReader.GetOrdinal("MyPlace"));
                     int PlaceId = oleDbDataReader.GetInt32(oleDbDataReader.GetOrdinal("PlaceId"));
 
-                    MyPaiKeMessage tmp = new MyPaiKeMessage(Id, MyClass, ClassId, MyTeacher, TeacherId, MySource, SourceId, MyPlace, PlaceId);
-                    list.Add(tmp);
+                    list.Add(new MyPaiKeMessage(Id, MyClass, ClassId, MyTeacher, TeacherId, MySource, SourceId, MyPlace, PlaceId));
                 }
             }
             catch (Exception ex)
